@@ -70,8 +70,8 @@ namespace Library {
                     string[] files = Directory.GetFiles(path, "*.*");
                     for (int i = 0, j = files.Length; i < j; ++i) {
                         // The record file sits in the same folder, so it is skipped with a
-                        // case-insensitive compare.
-                        if (String.Compare(files[i], name, true) != 0) {
+                        // case-insensitive compare of the full paths.
+                        if (String.Compare(Path.GetFullPath(files[i]), name, true) != 0) {
                             list.Add(new FileItem(files[i]));
                         }
                     }
