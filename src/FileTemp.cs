@@ -62,13 +62,16 @@ namespace Library {
                     res = path + name + ".TMP";
                     // 見つかった名前を使うファイルを先に作っておく
                     try {
-                        // The file is created at once to claim the name. If creation fails, the
-                        // next number is tried.
+                        // The file is created at once to claim the name. If the name is already
+                        // taken, the next number is tried; any other failure ends the search.
                         FileStream stream =
-                            new FileStream(res, FileMode.Create, FileAccess.Write);
+                            new FileStream(res, FileMode.CreateNew, FileAccess.Write);
                         stream.Close();
                     } catch {
-                        continue;
+                        if (Path.Exists(res)) {
+                            continue;
+                        }
+                        res = String.Empty;
                     }
                     break;
                 }

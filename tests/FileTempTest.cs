@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading;
 
 using Library;
 using LibWorkPath;
@@ -32,6 +33,23 @@ namespace Library.Tests {
 
                 temp.FileClear();
                 Assert.Empty(Directory.GetFiles(path));
+
+                // 同時に求めた名前は重ならない
+                Thread[] threads = new Thread[8];
+                Barrier barrier = new Barrier(threads.Length);
+                for (int i = 0; i < threads.Length; ++i) {
+                    threads[i] = new Thread(() => {
+                        barrier.SignalAndWait();
+                        for (int j = 0; j < 20; ++j) {
+                            new FileTemp(path).GetFileName();
+                        }
+                    });
+                    threads[i].Start();
+                }
+                for (int i = 0; i < threads.Length; ++i) {
+                    threads[i].Join();
+                }
+                Assert.Equal(threads.Length * 20, Directory.GetFiles(path).Length);
             } finally {
                 Directory.Delete(Path.Combine(local, gate), true);
             }
