@@ -30,8 +30,7 @@ namespace Library {
         // FileClear関数のオーバーロード
         public void FileClear() {
             // A keep of 0 deletes every file last written today or earlier.
-            int keep = 0;
-            FileClear(keep);
+            FileClear(0);
         }
 
         // 指定日数以上なので前のファイルを削除する
