@@ -113,7 +113,7 @@ namespace Library {
             // インスタンスを初期化する
             public FileItem() {
                 name = String.Empty;
-                date = new DateTime(0);
+                date = DateTime.MinValue;
             }
 
             // インスタンスを初期化する
