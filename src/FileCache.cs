@@ -33,7 +33,7 @@ namespace Library {
             FileClear(0);
         }
 
-        // 指定日数以上なので前のファイルを削除する
+        // 指定日数以上前のファイルを削除する
         public void FileClear(int keep) {
             DateTime date = DateTime.Today;
 
